@@ -332,7 +332,7 @@ namespace Geriatrix3D
                 // shadow too.
                 spriteBatch.DrawString(spriteFont, text, 
                     new Vector2(textStartX + 4, customHeight + 4),
-                    new Color(0, 0, 0, drawColor.A));
+                    new Color(0, 0, 0, (int)drawColor.A));
                
                spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX, customHeight), drawColor);
             }
@@ -341,7 +341,7 @@ namespace Geriatrix3D
                 spriteBatch.DrawString(spriteFont, text, 
                     new Vector2(textStartX + 25 + 3,
                         (screenHeight * 0.65f) + 3),
-                        new Color(0, 0, 0, drawColor.A));
+                        new Color(0, 0, 0, (int)drawColor.A));
 
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25, screenHeight * 0.65f), drawColor);
             }
@@ -349,7 +349,7 @@ namespace Geriatrix3D
             {
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25 + 3, 
                     (screenHeight * 0.7f) + 3), 
-                    new Color(0, 0, 0, drawColor.A));
+                    new Color(0, 0, 0, (int)drawColor.A));
 
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25, screenHeight * 0.7f), drawColor);
             }
@@ -357,7 +357,7 @@ namespace Geriatrix3D
             {
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25 + 3,
                     (screenHeight * 0.75f) + 3),
-                    new Color(0, 0, 0, drawColor.A));
+                    new Color(0, 0, 0, (int)drawColor.A));
 
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25, screenHeight * 0.75f), drawColor);
             }
@@ -365,7 +365,7 @@ namespace Geriatrix3D
             {
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25 + 3,
                    (screenHeight * 0.8f) + 3),
-                    new Color(0, 0, 0, drawColor.A));
+                    new Color(0, 0, 0, (int)drawColor.A));
 
                 spriteBatch.DrawString(spriteFont, text, new Vector2(textStartX + 25, screenHeight * 0.8f), drawColor);
             }

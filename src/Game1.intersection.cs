@@ -875,7 +875,7 @@ namespace Geriatrix3D
             intersectionSkidMark.position = position;
             intersectionSkidMark.origin.X = TEXskidMark.Width / 2;
             intersectionSkidMark.origin.Y = TEXskidMark.Height / 2;
-            intersectionSkidMark.color = new Color(0, 0, 0, (byte)20);
+            intersectionSkidMark.color = new Color(0, 0, 0, 20);
             myIntersectionSkidMarkList.Add(intersectionSkidMark);
 
         }
