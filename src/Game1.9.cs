@@ -235,10 +235,8 @@ namespace Geriatrix3D
                 bullet.range = 255;
             }
             // Types 3 to 9 only build the bullet and rely on this shared Add to list it. Types 1
-            // and 2 already added theirs, so for type 1 the same bullet is listed twice and moves
-            // twice per update. After the type 2 loop, the last pellet is added a second time. Any
-            // other type re-adds whatever bullet the field last held.
-            myBulletList.Add(bullet);
+            // and 2 already added theirs, so they are left out here.
+            if (type > 2) myBulletList.Add(bullet);
         }
         public void updateBullets()
         {
@@ -390,8 +388,7 @@ namespace Geriatrix3D
 
         }
         /// <summary>
-        /// scale is accepted but never copied into the trail, so trails start at BulletTrail's own
-        /// default scale and grow by scaleSpeed.
+        /// Trails start at the given scale and grow by scaleSpeed.
         /// </summary>
         public void createTrail(Texture2D texture, Vector3 position, Vector3 speed, Vector2 origin, float rotation, float scale, float scaleSpeed, Microsoft.Xna.Framework.Color color, byte fadeSpeed)
         {
@@ -401,6 +398,7 @@ namespace Geriatrix3D
             bulletTrail.origin = origin;
             
             bulletTrail.rotation = rotation;
+            bulletTrail.scale = scale;
             bulletTrail.color = color;
             bulletTrail.speed = speed;
             bulletTrail.scaleSpeed = scaleSpeed;

@@ -534,9 +534,8 @@ namespace Geriatrix3D
             }
         }
         /// <summary>
-        /// zombieType selects the texture origin, so it acts as the part type rather than the
-        /// zombie type. The origin argument is overwritten for types 1 to 15, and any other value
-        /// keeps it.
+        /// bodyPartType selects the texture origin. The origin argument is overwritten for part
+        /// types 1 to 15, and any other value keeps it.
         /// </summary>
         public void createZombieBodyPart(Vector3 position, int zombieType, int bodyPartType, int direction, Vector2 origin, float scale)
         {
@@ -551,65 +550,65 @@ namespace Geriatrix3D
             zombieBodyPart.rotationSpeed = randomizer.Next(-20, 20) / 100.0f;
             zombieBodyPart.scale = scale;
 
-            if (zombieType == 1)
+            if (bodyPartType == 1)
             {
                 zombieBodyPart.origin = new Vector2(TEXzombieSkateboardTop.Width / 2, TEXzombieSkateboardTop.Height / 2);
             }
-            if (zombieType == 2)
+            if (bodyPartType == 2)
             {
                 zombieBodyPart.origin = new Vector2(TEXzombieDogBackLeft[1].Width / 2, TEXzombieDogBackLeft[1].Height / 2);
             }
-            if (zombieType == 3)
+            if (bodyPartType == 3)
             {
                 zombieBodyPart.origin = new Vector2(TEXzombieDogFrontRight[1].Width / 2, TEXzombieDogFrontRight[1].Height / 2);
             }
-            if (zombieType == 4)
+            if (bodyPartType == 4)
             {
                 zombieBodyPart.origin = new Vector2(TEXzombieDogHead.Width / 2, TEXzombieDogHead.Height / 2);
             }
-            if (zombieType == 5)
+            if (bodyPartType == 5)
             {
                 zombieBodyPart.origin = new Vector2(TEXzombieDogBody.Width / 2, TEXzombieDogBody.Height / 2);
             }
-            if (zombieType == 6)
+            if (bodyPartType == 6)
             {
                 // For these parts, both origin coordinates use half the width, which centres them
                 // on a square.
                 zombieBodyPart.origin = new Vector2(TEXgranParts[1].Width / 2, TEXgranParts[1].Width / 2);
             }
-            if (zombieType == 7)
+            if (bodyPartType == 7)
             {
                 zombieBodyPart.origin = new Vector2(TEXgranParts[2].Width / 2, TEXgranParts[2].Width / 2);
             }
-            if (zombieType == 8)
+            if (bodyPartType == 8)
             {
                 zombieBodyPart.origin = new Vector2(TEXgranParts[3].Width / 2, TEXgranParts[3].Width / 2);
             }
-            if (zombieType == 9)
+            if (bodyPartType == 9)
             {
                 zombieBodyPart.origin = new Vector2(TEXgranParts[4].Width / 2, TEXgranParts[4].Width / 2);
             }
-            if (zombieType == 10)
+            if (bodyPartType == 10)
             {
                 zombieBodyPart.origin = new Vector2(TEXgranParts[5].Width / 2, TEXgranParts[5].Width / 2);
             }
-            if (zombieType == 11)
+            if (bodyPartType == 11)
             {
                 zombieBodyPart.origin = new Vector2(TEXgranParts[6].Width / 2, TEXgranParts[6].Width / 2);
             }
-            if (zombieType == 12)
+            if (bodyPartType == 12)
             {
                 zombieBodyPart.origin = new Vector2(TEXjoggerParts[1].Width / 2, TEXjoggerParts[1].Width / 2);
             }
-            if (zombieType == 13)
+            if (bodyPartType == 13)
             {
                 zombieBodyPart.origin = new Vector2(TEXjoggerParts[2].Width / 2, TEXjoggerParts[2].Width / 2);
             }
-            if (zombieType == 14)
+            if (bodyPartType == 14)
             {
                 zombieBodyPart.origin = new Vector2(TEXjoggerParts[3].Width / 2, TEXjoggerParts[3].Width / 2);
             }
-            if (zombieType == 15)
+            if (bodyPartType == 15)
             {
                 zombieBodyPart.origin = new Vector2(TEXjoggerParts[4].Width / 2, TEXjoggerParts[4].Width / 2);
             }
@@ -991,8 +990,8 @@ namespace Geriatrix3D
             message.rotation = 0;
             message.message = messageText;
             message.color = Color.White;
-            // The text "Converted" is drawn red and plays a pain sound. All other text is white.
-            if (message.message == "Converted")
+            // The text "CONVERTED!" is drawn red and plays a pain sound. All other text is white.
+            if (message.message == "CONVERTED!")
             {
                 message.color = Color.Red;
                 FXpain[1].Play();
