@@ -247,9 +247,8 @@ namespace Geriatrix3D
                     {
                         if (tempZombie.hasBackLeftLeg == true)
                         {
-                            // Here the zombieType argument picks the texture origin in
-                            // createZombieBodyPart and doubles as the part type. Dog part types
-                            // are 2 to 5.
+                            // For dogs the zombieType argument is the same as the part type.
+                            // Dog part types are 2 to 5.
                             createZombieBodyPart(tempZombie.position, 2, 2, tempZombie.direction, new Vector2(TEXzombieDogBackLeft[1].Width / 2, TEXzombieDogBackLeft[1].Height / 2), tempZombie.scale);
                         }
                         tempZombie.hasBackLeftLeg = false;
