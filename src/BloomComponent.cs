@@ -27,7 +27,7 @@ namespace Geriatrix3D
         RenderTarget2D renderTarget1, renderTarget2;
 
         // Destination minus source: takes the threshold off every pixel, stopping at black.
-        static readonly BlendState subtract = new BlendState
+        readonly BlendState subtract = new BlendState
         {
             ColorBlendFunction = BlendFunction.ReverseSubtract,
             ColorSourceBlend = Blend.One,
@@ -37,7 +37,7 @@ namespace Geriatrix3D
         };
 
         // Destination plus source, for the weighted sums of the blur and the combine.
-        static readonly BlendState add = new BlendState
+        readonly BlendState add = new BlendState
         {
             ColorSourceBlend = Blend.One,
             ColorDestinationBlend = Blend.One,
