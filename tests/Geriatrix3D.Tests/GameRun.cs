@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using Geriatrix3D;
@@ -20,8 +22,14 @@ namespace Geriatrix3D.Tests
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
+        /// <summary>
+        /// The Storage stand-in keeps its containers under XDG_DATA_HOME, here a folder of the tests.
+        /// </summary>
+        public static readonly string DataHome = Path.Combine(Path.GetTempPath(), "geriatrix3d-tests-" + Environment.ProcessId);
+
         static GameRun()
         {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
             new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true }.Start();
         }
 
@@ -138,6 +146,29 @@ namespace Geriatrix3D.Tests
             Frame(31);
             Press(1, "A");
             Assert.False(Manager.menu);
+        }
+
+        public List<T> List<T>(string field) { return Get<List<T>>(field); }
+
+        /// <summary>
+        /// Walks player one past X 450 into the road crossing, shortens its countdown, and walks
+        /// the crossing player over the last stretch to the far side.
+        /// </summary>
+        public void CrossTheRoad()
+        {
+            Player1.position.X = 449;
+            Hold(1, "LeftX", 1);
+            Until(() => !Manager.mainGame);
+            Hold(1, "LeftX", 0);
+            Manager.intersectionCountdownCounter = 0;
+            List<IntersectionCar>("myIntersectionCarList").Clear();
+            IntersectionPlayer crossing = List<IntersectionPlayer>("myIntersectionPlayerList")[0];
+            crossing.position.Y = 110;
+            crossing.rotation = -MathHelper.PiOver2;
+            Hold(1, "LeftY", 1);
+            Until(() => Manager.mainGame || Manager.menu);
+            Hold(1, "LeftY", 0);
+            Frame();
         }
 
         public void Dispose()
