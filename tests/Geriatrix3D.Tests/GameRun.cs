@@ -118,8 +118,9 @@ namespace Geriatrix3D.Tests
         /// </summary>
         public void ToSignIn()
         {
-            Until(() => Manager.introTimer > 60);
-            Press(1, "Start");
+            // The intro may already have ended by itself while the first frames were slow.
+            Until(() => Manager.introTimer > 60 || Manager.menuScreen == 1);
+            if (Manager.menuScreen == 0) Press(1, "Start");
             Until(() => Manager.menuScreen == 1);
             Frame(31);
         }

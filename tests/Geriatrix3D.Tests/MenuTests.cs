@@ -34,6 +34,18 @@ namespace Geriatrix3D.Tests
         }
 
         [Fact]
+        public void AJoinMakesTheJoiningPadRumble()
+        {
+            GameRun.With(2, run =>
+            {
+                run.ToSignIn();
+                run.Press(2, "Start");
+                Assert.Equal(1f, VirtualPads.Rumble[1, 0]);
+                Assert.Equal(0f, VirtualPads.Rumble[0, 0]);
+            });
+        }
+
+        [Fact]
         public void MainMenuCursorMovesAndWrapsOverSixItemsInTrialAndBOrBackReturnsToSignIn()
         {
             GameRun.With(1, run =>
