@@ -149,6 +149,19 @@ namespace Geriatrix3D.Tests
             Assert.False(Manager.menu);
         }
 
+        /// <summary>
+        /// What the action writes to standard output, where the Guide stand-in shows its messages.
+        /// </summary>
+        public static string Output(Action action)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return output.ToString();
+        }
+
         public List<T> List<T>(string field) { return Get<List<T>>(field); }
 
         /// <summary>

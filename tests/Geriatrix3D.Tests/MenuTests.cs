@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -87,12 +86,7 @@ namespace Geriatrix3D.Tests
             {
                 run.ToMainMenu();
                 run.Press(1, "DPadUp");
-                TextWriter console = Console.Out;
-                var output = new StringWriter();
-                Console.SetOut(output);
-                try { run.Press(1, "A"); }
-                finally { Console.SetOut(console); }
-                Assert.Contains("Live Profile Required", output.ToString());
+                Assert.Contains("Live Profile Required", GameRun.Output(() => run.Press(1, "A")));
                 Assert.Equal(2, run.Manager.menuScreen);
                 Assert.Equal(6, run.Manager.menuItem);
             });

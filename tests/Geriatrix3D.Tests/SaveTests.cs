@@ -26,12 +26,7 @@ namespace Geriatrix3D.Tests
             GameRun.With(1, run =>
             {
                 if (File.Exists(Path.Combine(container, "savegame.sav"))) File.Delete(Path.Combine(container, "savegame.sav"));
-                TextWriter console = Console.Out;
-                var output = new StringWriter();
-                Console.SetOut(output);
-                try { ContinueGame(run); }
-                finally { Console.SetOut(console); }
-                Assert.Contains("No saved game exists. A new game has been started!", output.ToString());
+                Assert.Contains("No saved game exists. A new game has been started!", GameRun.Output(() => ContinueGame(run)));
                 Assert.False(run.Manager.menu);
                 Assert.True(run.Manager.mainGame);
                 Assert.NotEmpty(run.List<SpawnPoint>("mySpawnPointList"));
