@@ -103,11 +103,11 @@ namespace Geriatrix3D.Tests
         public void Hold(int pad, string control, float value = 1) { VirtualPads.Set(pad, control, value); }
 
         /// <summary>
-        /// Holds a control down for one frame, then lets it go for one.
+        /// Holds a control down (or a stick at value) for one frame, then lets it go for one.
         /// </summary>
-        public void Press(int pad, string control)
+        public void Press(int pad, string control, float value = 1)
         {
-            VirtualPads.Set(pad, control, 1);
+            VirtualPads.Set(pad, control, value);
             Frame();
             VirtualPads.Set(pad, control, 0);
             Frame();

@@ -55,15 +55,9 @@ namespace Geriatrix3D.Tests
                 Assert.Equal(6, run.Manager.menuItem); // BUY GAME
                 run.Press(1, "DPadDown");
                 Assert.Equal(1, run.Manager.menuItem);
-                run.Hold(1, "LeftY", -1);
-                run.Frame();
-                run.Hold(1, "LeftY", 0);
-                run.Frame();
+                run.Press(1, "LeftY", -1);
                 Assert.Equal(2, run.Manager.menuItem);
-                run.Hold(1, "LeftY", 1);
-                run.Frame();
-                run.Hold(1, "LeftY", 0);
-                run.Frame();
+                run.Press(1, "LeftY", 1);
                 Assert.Equal(1, run.Manager.menuItem);
 
                 run.Press(1, "B");
