@@ -39,19 +39,33 @@ namespace Microsoft.Xna.Framework.GamerServices
             int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
             Console.WriteLine("[Guide] " + title + ": " + text);
-            IAsyncResult result = new CompletedResult(state);
+            return CompletedResult.Callback(callback, state, null);
+        }
+    }
+
+    /// <summary>
+    /// The result of a call that is over before it returns, carrying what it made; the Storage
+    /// stand-in's calls use it too.
+    /// </summary>
+    sealed class CompletedResult : IAsyncResult
+    {
+        public CompletedResult(object state, object value) { AsyncState = state; Value = value; }
+
+        /// <summary>
+        /// Hands the result to the callback at once and returns it.
+        /// </summary>
+        public static IAsyncResult Callback(AsyncCallback callback, object state, object value)
+        {
+            IAsyncResult result = new CompletedResult(state, value);
             if (callback != null) callback(result);
             return result;
         }
 
-        class CompletedResult : IAsyncResult
-        {
-            public CompletedResult(object state) { AsyncState = state; }
-            public object AsyncState { get; private set; }
-            public WaitHandle AsyncWaitHandle { get; } = new ManualResetEvent(true);
-            public bool CompletedSynchronously { get { return true; } }
-            public bool IsCompleted { get { return true; } }
-        }
+        public object Value { get; private set; }
+        public object AsyncState { get; private set; }
+        public WaitHandle AsyncWaitHandle { get; } = new ManualResetEvent(true);
+        public bool CompletedSynchronously { get { return true; } }
+        public bool IsCompleted { get { return true; } }
     }
 
     public class GamerPrivileges

@@ -4,7 +4,7 @@
 // and its files are real files. Only the members the game calls.
 using System;
 using System.IO;
-using System.Threading;
+using Microsoft.Xna.Framework.GamerServices;
 
 namespace Microsoft.Xna.Framework.Storage
 {
@@ -15,14 +15,12 @@ namespace Microsoft.Xna.Framework.Storage
         /// </summary>
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
-            IAsyncResult result = new StorageResult(state, new StorageDevice());
-            if (callback != null) callback(result);
-            return result;
+            return CompletedResult.Callback(callback, state, new StorageDevice());
         }
 
         public static StorageDevice EndShowSelector(IAsyncResult result)
         {
-            return (StorageDevice)((StorageResult)result).Value;
+            return (StorageDevice)((CompletedResult)result).Value;
         }
 
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
@@ -30,24 +28,12 @@ namespace Microsoft.Xna.Framework.Storage
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
                 Environment.SpecialFolderOption.Create), displayName);
             Directory.CreateDirectory(folder);
-            IAsyncResult result = new StorageResult(state, new StorageContainer(folder));
-            if (callback != null) callback(result);
-            return result;
+            return CompletedResult.Callback(callback, state, new StorageContainer(folder));
         }
 
         public StorageContainer EndOpenContainer(IAsyncResult result)
         {
-            return (StorageContainer)((StorageResult)result).Value;
-        }
-
-        class StorageResult : IAsyncResult
-        {
-            public StorageResult(object state, object value) { AsyncState = state; Value = value; }
-            public object Value { get; private set; }
-            public object AsyncState { get; private set; }
-            public WaitHandle AsyncWaitHandle { get; } = new ManualResetEvent(true);
-            public bool CompletedSynchronously { get { return true; } }
-            public bool IsCompleted { get { return true; } }
+            return (StorageContainer)((CompletedResult)result).Value;
         }
     }
 
