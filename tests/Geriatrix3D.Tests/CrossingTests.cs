@@ -9,8 +9,6 @@ namespace Geriatrix3D.Tests
 {
     public class CrossingTests
     {
-        static readonly string saveFile = Path.Combine(GameRun.DataHome, "Geriatrix", "savegame.sav");
-
         /// <summary>
         /// Runs body with the GamerServices stand-in out of trial mode, as after a purchase.
         /// </summary>
@@ -27,10 +25,7 @@ namespace Geriatrix3D.Tests
             GameRun.With(1, run =>
             {
                 run.ToStreet();
-                run.Player1.position.X = 449;
-                run.Hold(1, "LeftX", 1);
-                run.Until(() => !run.Manager.mainGame, 20);
-                run.Hold(1, "LeftX", 0);
+                run.WalkIntoTheCrossing();
                 Assert.Equal(10, run.Manager.intersectionCountdownCounter);
                 IntersectionPlayer crossing = run.List<IntersectionPlayer>("myIntersectionPlayerList")[0];
 
@@ -66,14 +61,14 @@ namespace Geriatrix3D.Tests
         {
             GameRun.With(1, run =>
             {
-                if (File.Exists(saveFile)) File.Delete(saveFile);
+                if (File.Exists(GameRun.SaveFile)) File.Delete(GameRun.SaveFile);
                 run.ToStreet();
                 run.Player1.currentLevel = 2;
                 run.CrossTheRoad();
                 Assert.True(run.Manager.menu);
                 Assert.Equal(1, run.Manager.menuScreen);
                 Assert.True(run.Manager.trialModeExceeded);
-                Assert.False(File.Exists(saveFile));
+                Assert.False(File.Exists(GameRun.SaveFile));
             });
         }
 
@@ -82,10 +77,10 @@ namespace Geriatrix3D.Tests
         {
             Purchased(() => GameRun.With(1, run =>
             {
-                if (File.Exists(saveFile)) File.Delete(saveFile);
+                if (File.Exists(GameRun.SaveFile)) File.Delete(GameRun.SaveFile);
                 run.ToStreet();
                 run.CrossTheRoad();
-                var saved = (SaveData)new XmlSerializer(typeof(SaveData)).Deserialize(new StringReader(File.ReadAllText(saveFile)));
+                var saved = (SaveData)new XmlSerializer(typeof(SaveData)).Deserialize(new StringReader(File.ReadAllText(GameRun.SaveFile)));
                 Assert.Equal(2, saved.level);
                 Assert.False(run.Manager.savingGame);
             }));

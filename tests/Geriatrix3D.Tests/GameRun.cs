@@ -27,6 +27,11 @@ namespace Geriatrix3D.Tests
         /// </summary>
         public static readonly string DataHome = Path.Combine(Path.GetTempPath(), "geriatrix3d-tests-" + Environment.ProcessId);
 
+        /// <summary>
+        /// Where the game keeps its saved level.
+        /// </summary>
+        public static readonly string SaveFile = Path.Combine(DataHome, "Geriatrix", "savegame.sav");
+
         static GameRun()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
@@ -165,15 +170,23 @@ namespace Geriatrix3D.Tests
         public List<T> List<T>(string field) { return Get<List<T>>(field); }
 
         /// <summary>
-        /// Walks player one past X 450 into the road crossing, shortens its countdown, and walks
-        /// the crossing player over the last stretch to the far side.
+        /// Walks player one past X 450 into the road crossing.
         /// </summary>
-        public void CrossTheRoad()
+        public void WalkIntoTheCrossing()
         {
             Player1.position.X = 449;
             Hold(1, "LeftX", 1);
-            Until(() => !Manager.mainGame);
+            Until(() => !Manager.mainGame, 20);
             Hold(1, "LeftX", 0);
+        }
+
+        /// <summary>
+        /// Walks into the road crossing, shortens its countdown, and walks the crossing player over
+        /// the last stretch to the far side.
+        /// </summary>
+        public void CrossTheRoad()
+        {
+            WalkIntoTheCrossing();
             Manager.intersectionCountdownCounter = 0;
             List<IntersectionCar>("myIntersectionCarList").Clear();
             IntersectionPlayer crossing = List<IntersectionPlayer>("myIntersectionPlayerList")[0];

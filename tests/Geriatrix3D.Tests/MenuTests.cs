@@ -64,10 +64,7 @@ namespace Geriatrix3D.Tests
                 Assert.Equal(1, run.Manager.menuScreen);
                 Assert.Equal(0, run.Manager.playersJoined);
 
-                run.Frame(31);
-                run.Press(1, "Start");
-                run.Press(1, "A");
-                run.Frame(11);
+                run.ToMainMenu();
                 run.Press(1, "Back");
                 Assert.Equal(1, run.Manager.menuScreen);
             });

@@ -8,8 +8,6 @@ namespace Geriatrix3D.Tests
 {
     public class SaveTests
     {
-        static readonly string container = Path.Combine(GameRun.DataHome, "Geriatrix");
-
         static void ContinueGame(GameRun run)
         {
             run.ToMainMenu();
@@ -25,7 +23,7 @@ namespace Geriatrix3D.Tests
         {
             GameRun.With(1, run =>
             {
-                if (File.Exists(Path.Combine(container, "savegame.sav"))) File.Delete(Path.Combine(container, "savegame.sav"));
+                if (File.Exists(GameRun.SaveFile)) File.Delete(GameRun.SaveFile);
                 Assert.Contains("No saved game exists. A new game has been started!", GameRun.Output(() => ContinueGame(run)));
                 Assert.False(run.Manager.menu);
                 Assert.True(run.Manager.mainGame);
@@ -38,8 +36,8 @@ namespace Geriatrix3D.Tests
         {
             GameRun.With(1, run =>
             {
-                Directory.CreateDirectory(container);
-                using (Stream file = File.Create(Path.Combine(container, "savegame.sav")))
+                Directory.CreateDirectory(Path.GetDirectoryName(GameRun.SaveFile));
+                using (Stream file = File.Create(GameRun.SaveFile))
                     new XmlSerializer(typeof(SaveData)).Serialize(file, new SaveData { level = 3 });
                 ContinueGame(run);
                 Assert.False(run.Manager.menu);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -7,7 +6,16 @@ namespace Geriatrix3D.Tests
 {
     public class StreetTests
     {
-        static int Count(int[] layout, Func<int, bool> kind) { return layout.Count(kind); }
+        /// <summary>
+        /// The layout's spawn points (1 to 5), objects (96 to 99) and pickups (11 to 20, two of each)
+        /// are all in the game's lists.
+        /// </summary>
+        static void AssertBuilt(GameRun run, int[] layout)
+        {
+            Assert.Equal(layout.Count(v => v >= 1 && v <= 5), run.List<SpawnPoint>("mySpawnPointList").Count);
+            Assert.Equal(layout.Count(v => v >= 96), run.List<Object>("myObjectList").Count);
+            Assert.Equal(layout.Count(v => v >= 11 && v <= 20) * 2, run.List<Pickup>("myPickupList").Count);
+        }
 
         [Fact]
         public void NewGameBuildsLevelOneAndWalkingRightBringsOutTheZombiesOfThePointsPassed()
@@ -15,10 +23,7 @@ namespace Geriatrix3D.Tests
             GameRun.With(1, run =>
             {
                 run.ToStreet();
-                int[] layout = run.Get<Level>("level").enemyLevel1;
-                Assert.Equal(Count(layout, v => v >= 1 && v <= 5), run.List<SpawnPoint>("mySpawnPointList").Count);
-                Assert.Equal(Count(layout, v => v >= 96), run.List<Object>("myObjectList").Count);
-                Assert.Equal(Count(layout, v => v >= 11 && v <= 20) * 2, run.List<Pickup>("myPickupList").Count);
+                AssertBuilt(run, run.Get<Level>("level").enemyLevel1);
                 Assert.Empty(run.List<Zombie>("myZombieList"));
 
                 SpawnPoint first = run.List<SpawnPoint>("mySpawnPointList").OrderBy(p => p.xAxisPos).First();
@@ -48,9 +53,7 @@ namespace Geriatrix3D.Tests
                     int[] layout = layouts[n - 1];
                     Assert.True(layout.Length <= 225, "level " + n + " reaches the crossing");
                     Assert.DoesNotContain(17, layout);
-                    Assert.Equal(Count(layout, v => v >= 1 && v <= 5), run.List<SpawnPoint>("mySpawnPointList").Count);
-                    Assert.Equal(Count(layout, v => v >= 96), run.List<Object>("myObjectList").Count);
-                    Assert.Equal(Count(layout, v => v >= 11 && v <= 20) * 2, run.List<Pickup>("myPickupList").Count);
+                    AssertBuilt(run, layout);
                     run.Frame();
                 }
             });
