@@ -187,7 +187,7 @@ namespace Geriatrix3D
             {
             Matrix cameraRotation = Matrix.CreateRotationX(updownRot) * Matrix.CreateRotationY(leftrightRot);
 
-            Vector3 cameraOriginalTarget = new Vector3(0, 0, 1);
+            Vector3 cameraOriginalTarget = new Vector3(0, 0, -1);
             Vector3 cameraRotatedTarget = Vector3.Transform(cameraOriginalTarget, cameraRotation);
 
             Vector3 cameraFinalTarget = cameraPosition + cameraRotatedTarget;

@@ -270,12 +270,11 @@ namespace Geriatrix3D
                         FXswitchWeapon.Play();
                         manager.menu = false;
                         manager.curtainColor.A = 255;
-                        // Only the highest joined player is placed; each check matches one exact
-                        // player count.
-                        if (manager.playersJoined == 1) player1.position = new Vector3(0, 0, 30);
-                        if (manager.playersJoined == 2) player2.position = new Vector3(10, 0, 20);
-                        if (manager.playersJoined == 3) player3.position = new Vector3(-10, 0, 20);
-                        if (manager.playersJoined == 4) player4.position = new Vector3(10, 0, 30);
+                        // Every joined player is placed.
+                        if (manager.playersJoined >= 1) player1.position = new Vector3(0, 0, 30);
+                        if (manager.playersJoined >= 2) player2.position = new Vector3(10, 0, 20);
+                        if (manager.playersJoined >= 3) player3.position = new Vector3(-10, 0, 20);
+                        if (manager.playersJoined >= 4) player4.position = new Vector3(10, 0, 30);
                         fpsCam.cameraPosition = new Vector3(0, 10, 50);
                         // Rebuilds spawn points, cars and pickups from the level layout; the lists
                         // were cleared just before, so nothing is added twice.
@@ -286,6 +285,7 @@ namespace Geriatrix3D
                     {
                         // No save file: a fresh game is started on the current level and a warning
                         // box is shown that needs no reply.
+                        container.Dispose();
                         FXswitchWeapon.Play();
                         List<string> buttons = new List<string>();
                         buttons.Add("OK");
@@ -321,10 +321,10 @@ namespace Geriatrix3D
                         myZombieDeleteList.Clear();
                         myZombieList.Clear();
 
-                        if (manager.playersJoined == 1) player1.position = new Vector3(0, 0, 30);
-                        if (manager.playersJoined == 2) player2.position = new Vector3(10, 0, 20);
-                        if (manager.playersJoined == 3) player3.position = new Vector3(-10, 0, 20);
-                        if (manager.playersJoined == 4) player4.position = new Vector3(10, 0, 30);
+                        if (manager.playersJoined >= 1) player1.position = new Vector3(0, 0, 30);
+                        if (manager.playersJoined >= 2) player2.position = new Vector3(10, 0, 20);
+                        if (manager.playersJoined >= 3) player3.position = new Vector3(-10, 0, 20);
+                        if (manager.playersJoined >= 4) player4.position = new Vector3(10, 0, 30);
                         fpsCam.cameraPosition = new Vector3(0, 10, 50);
                         createEnemySpawnPoints(player1.currentLevel);
                         Guide.BeginShowMessageBox("Warning", "No saved game exists. A new game has been started!", buttons, 0, MessageBoxIcon.Warning, null, null);
@@ -494,8 +494,7 @@ namespace Geriatrix3D
             foreach (SpawnPoint thing in mySpawnPointList)
             {
                 spawnPoint = thing;
-                // With more than one player past the point, it fires once per such player in the
-                // same frame, and is added to the delete list each time.
+                // The point fires once, for the first player found past it.
                 foreach (Player player in myPlayerList)
                 {
                     if (player.position.X > (spawnPoint.xAxisPos))
@@ -553,7 +552,7 @@ namespace Geriatrix3D
                             createWheelChairZombie();
                             mySpawnPointDeleteList.Add(spawnPoint);
                         }
-
+                        break;
 
                     }
                 }

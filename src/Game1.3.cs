@@ -740,10 +740,10 @@ namespace Geriatrix3D
                                 // start sequence runs.
                                 manager.gameStart = 0; //This Assures That The Player Doesn't Move Or Shoot.
 
-                                if (manager.playersJoined == 1) player1.position = new Vector3(0, 0, 50);
-                                if (manager.playersJoined == 2) player2.position = new Vector3(10, 0, 30);
-                                if (manager.playersJoined == 3) player3.position = new Vector3(-10, 0, 30);
-                                if (manager.playersJoined == 4) player4.position = new Vector3(10, 0, 50);
+                                if (manager.playersJoined >= 1) player1.position = new Vector3(0, 0, 50);
+                                if (manager.playersJoined >= 2) player2.position = new Vector3(10, 0, 30);
+                                if (manager.playersJoined >= 3) player3.position = new Vector3(-10, 0, 30);
+                                if (manager.playersJoined >= 4) player4.position = new Vector3(10, 0, 50);
 
                                 if (manager.musicOn == true) MediaPlayer.Play(SONGstreets);
                                 // The camera is placed at a fixed height of 10 above the z = 50
@@ -883,10 +883,10 @@ namespace Geriatrix3D
                                 manager.gameStart = 0; //This Assures That The Player Doesn't Move Or Shoot.
 
                                 FXak47[1].Play();
-                                if (manager.playersJoined == 1) player1.position = new Vector3(0, 0, 50);
-                                if (manager.playersJoined == 2) player2.position = new Vector3(10, 0, 30);
-                                if (manager.playersJoined == 3) player3.position = new Vector3(-10, 0, 30);
-                                if (manager.playersJoined == 4) player4.position = new Vector3(10, 0, 50);
+                                if (manager.playersJoined >= 1) player1.position = new Vector3(0, 0, 50);
+                                if (manager.playersJoined >= 2) player2.position = new Vector3(10, 0, 30);
+                                if (manager.playersJoined >= 3) player3.position = new Vector3(-10, 0, 30);
+                                if (manager.playersJoined >= 4) player4.position = new Vector3(10, 0, 50);
 
                                 // Every listed player is set active with 2 lives and full health
                                 // and oxygen before the load.

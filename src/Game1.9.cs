@@ -235,8 +235,8 @@ namespace Geriatrix3D
                 bullet.range = 255;
             }
             // Types 3 to 9 only build the bullet and rely on this shared Add to list it. Types 1
-            // and 2 already added theirs, so they are left out here.
-            if (type > 2) myBulletList.Add(bullet);
+            // and 2 already added theirs, and any other type built none, so they are left out here.
+            if (type > 2 && type < 10) myBulletList.Add(bullet);
         }
         public void updateBullets()
         {

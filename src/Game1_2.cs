@@ -681,9 +681,8 @@ namespace Geriatrix3D
         }
         public void createPickup(int type, Vector3 position)
         {
-            // One pickup is added on each pass, with the loop running from 0 to playersJoined
-            // inclusive. All pickups share the same position and type.
-            for (int i = 0; i <= manager.playersJoined; i++)
+            // One pickup is added, whatever the number of players.
+            for (int i = 0; i < 1; i++)
             {
                 pickup = new Pickup();
                 pickup.type = type;

@@ -2,15 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace Geriatrix3D.Tests
 {
     public class SaveTests
     {
-        static void ContinueGame(GameRun run)
+        static void ContinueGame(GameRun run, int players = 1)
         {
-            run.ToMainMenu();
+            run.ToMainMenu(players);
             run.Press(1, "DPadDown");
             run.Press(1, "A");
             Assert.Equal(4, run.Manager.menuScreen);
@@ -32,16 +33,18 @@ namespace Geriatrix3D.Tests
         }
 
         [Fact]
-        public void ContinueWithASaveAtLevelThreeStartsLevelThree()
+        public void ContinueWithASaveAtLevelThreeStartsLevelThreeWithEveryPlayerAtTheStart()
         {
-            GameRun.With(1, run =>
+            GameRun.With(2, run =>
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(GameRun.SaveFile));
                 using (Stream file = File.Create(GameRun.SaveFile))
                     new XmlSerializer(typeof(SaveData)).Serialize(file, new SaveData { level = 3 });
-                ContinueGame(run);
+                ContinueGame(run, 2);
                 Assert.False(run.Manager.menu);
                 Assert.Equal(3, run.Player1.currentLevel);
+                Assert.Equal(new Vector3(0, 0, 30), run.Player1.position);
+                Assert.Equal(new Vector3(10, 0, 20), run.Get<Player>("player2").position);
                 int[] layout = run.Get<Level>("level").enemyLevel3;
                 Assert.Equal(layout.Count(v => v >= 1 && v <= 5), run.List<SpawnPoint>("mySpawnPointList").Count);
             });

@@ -7,22 +7,22 @@ namespace Geriatrix3D.Tests
     public class StreetTests
     {
         /// <summary>
-        /// The layout's spawn points (1 to 5), objects (96 to 99) and pickups (11 to 20, two of each)
+        /// The layout's spawn points (1 to 5), objects (96 to 99) and pickups (11 to 20, one of each)
         /// are all in the game's lists.
         /// </summary>
         static void AssertBuilt(GameRun run, int[] layout)
         {
             Assert.Equal(layout.Count(v => v >= 1 && v <= 5), run.List<SpawnPoint>("mySpawnPointList").Count);
             Assert.Equal(layout.Count(v => v >= 96), run.List<Object>("myObjectList").Count);
-            Assert.Equal(layout.Count(v => v >= 11 && v <= 20) * 2, run.List<Pickup>("myPickupList").Count);
+            Assert.Equal(layout.Count(v => v >= 11 && v <= 20), run.List<Pickup>("myPickupList").Count);
         }
 
         [Fact]
         public void NewGameBuildsLevelOneAndWalkingRightBringsOutTheZombiesOfThePointsPassed()
         {
-            GameRun.With(1, run =>
+            GameRun.With(2, run =>
             {
-                run.ToStreet();
+                run.ToStreet(2);
                 AssertBuilt(run, run.Get<Level>("level").enemyLevel1);
                 Assert.Empty(run.List<Zombie>("myZombieList"));
 
@@ -32,6 +32,13 @@ namespace Geriatrix3D.Tests
                 run.Hold(1, "LeftX", 0);
                 Assert.NotEmpty(run.List<Zombie>("myZombieList"));
                 Assert.DoesNotContain(first, run.List<SpawnPoint>("mySpawnPointList"));
+
+                // Both players past a gran point: one gran a player, once.
+                run.List<Zombie>("myZombieList").Clear();
+                run.Get<Player>("player2").position.X = run.Player1.position.X;
+                run.Game.createSpawnPoint((int)run.Player1.position.X - 5, 2);
+                run.Frame();
+                Assert.Equal(2, run.List<Zombie>("myZombieList").Count);
             });
         }
 
@@ -80,6 +87,8 @@ namespace Geriatrix3D.Tests
                 run.Until(() => bullets.Count > 0);
                 run.Hold(1, "RightTrigger", 0);
                 Assert.Single(bullets);
+                run.Game.createBullet(player.position, 1, 0, 10, Vector2.Zero); // no such weapon
+                Assert.Single(bullets);
 
                 run.Until(() => gran.health < 100);
                 Assert.Equal(100 - player.damage[1], gran.health);
@@ -104,6 +113,8 @@ namespace Geriatrix3D.Tests
                 run.Game.createPickup(10, new Vector3(player.position.X + 3, 2, player.position.Z));
                 run.Until(() => player.health > 50, 100);
                 run.Hold(1, "LeftX", 0);
+                run.Frame(5);
+                Assert.Equal(75, player.health);
             });
         }
 
