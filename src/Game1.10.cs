@@ -226,9 +226,9 @@ namespace Geriatrix3D
                     {
                         Stream stream = container.OpenFile(filename, FileMode.Open);
                         XmlSerializer xmlSerializer = new XmlSerializer(typeof(SaveData));
-                        saveData = (SaveData)xmlSerializer.Deserialize(stream);
-                        stream.Close();
-                        container.Dispose();
+                        // Closed even when the file cannot be read.
+                        try { saveData = (SaveData)xmlSerializer.Deserialize(stream); }
+                        finally { stream.Close(); container.Dispose(); }
                         // Only the level is restored; the level layout is rebuilt below from this
                         // number.
                         player1.currentLevel = saveData.level;

@@ -412,6 +412,7 @@ namespace Geriatrix3D
                                         FXgrandpaMutter[randomizer.Next(1, 11)].Play();
                                         manager.vibe2 = i;
                                         createVibration(2, 10, 1.0f, 0.0f);
+                                        break;
                                     }
                                 }
                             }
@@ -426,6 +427,7 @@ namespace Geriatrix3D
                                         FXgrandpaMutter[randomizer.Next(1, 11)].Play();
                                         manager.vibe3 = i;
                                         createVibration(3, 10, 1.0f, 0.0f);
+                                        break;
                                     }
                                 }
                             }
@@ -441,6 +443,7 @@ namespace Geriatrix3D
                                         FXgrandpaMutter[randomizer.Next(1, 11)].Play();
                                         manager.vibe4 = i;
                                         createVibration(4, 10, 1.0f, 0.0f);
+                                        break;
                                     }
                                 }
                             }

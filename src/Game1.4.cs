@@ -610,6 +610,8 @@ namespace Geriatrix3D
            intersectionGame.activePlayersExited = 0;
 
             intersectionGame.minCarSpeed = minSpawnSpeed;
+            intersectionGame.falseTeethSpawnSpeed = falseTeethSpawnSpeed;
+            intersectionGame.falseTeethDuration = falseTeethDuration;
 
             intersectionGame.lane1Speed = lane1Speed;
             intersectionGame.lane2Speed = lane2Speed;

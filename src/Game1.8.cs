@@ -416,10 +416,9 @@ namespace Geriatrix3D
             {
                 
                     // Falls off linearly from the full damagePointBlank at distance 0 to 0 at
-                    // damageRange. damageRange / 2 is integer division. Example: range 10,
-                    // distance 4 gives (10 - 4) / 5 / 2 = 0.6, and with pointBlank 20 that is 12
-                    // damage.
-                    float tempDmg = ((damageRange) - distance) / (damageRange / 2) / 2f;
+                    // damageRange. Example: range 10, distance 4 gives (10 - 4) / 5 / 2 = 0.6, and
+                    // with pointBlank 20 that is 12 damage.
+                    float tempDmg = ((damageRange) - distance) / (damageRange / 2f) / 2f;
                     tempDmg *= damagePointBlank;
 
                     // A zero or negative damagePointBlank leaves damage at 0 rather than returning

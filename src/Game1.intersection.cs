@@ -568,12 +568,30 @@ namespace Geriatrix3D
                 intersectionGame.lane4SpawnTimer = 0;
             }
 
-            // This inner loop runs the braking logic once per player for each car. With several
-            // players, skidDuration and skidTimer tick several times per frame, so skids end
-            // sooner and leave marks more often.
+            // The inner loop runs the braking logic once per player for each car; skidDuration
+            // and skidTimer tick once per car before it.
             foreach (IntersectionCar myCar in myIntersectionCarList)
             {
                 intersectionCar = myCar;
+
+                if (intersectionCar.isBreaking)
+                {
+                    // Once skidDuration runs out, the car finishes braking. isFinishedBreaking
+                    // then keeps it from ever braking again, so it drives on at full speed.
+                    intersectionCar.skidDuration -= 1;
+                    if (intersectionCar.skidDuration <= 0)
+                    {
+                        intersectionCar.isBreaking = false;
+                        intersectionCar.isFinishedBreaking = true;
+                    }
+
+                    intersectionCar.skidTimer += 1;
+                    if (intersectionCar.skidTimer > 2)
+                    {
+                        intersectionCar.skidTimer = 0;
+                        createSkidMark(intersectionCar.position);
+                    }
+                }
 
                 foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
                 {
@@ -583,22 +601,6 @@ namespace Geriatrix3D
 
                     if (intersectionCar.isBreaking)
                     {
-                        // Once skidDuration runs out, the car finishes braking. isFinishedBreaking
-                        // then keeps it from ever braking again, so it drives on at full speed.
-                        intersectionCar.skidDuration -= 1;
-                        if (intersectionCar.skidDuration <= 0)
-                        {
-                            intersectionCar.isBreaking = false;
-                            intersectionCar.isFinishedBreaking = true;
-                        }
-
-                        intersectionCar.skidTimer += 1;
-                        if (intersectionCar.skidTimer > 2)
-                        {
-                            intersectionCar.skidTimer = 0;
-                            createSkidMark(intersectionCar.position);
-                        }
-
                         // Direction 1 moves toward +X. Once the braking car has passed the player,
                         // its skid sound stops and braking ends.
                         if (Vector2.Distance(intersectionCar.position, player.position) < 300)
@@ -726,7 +728,7 @@ namespace Geriatrix3D
 
             updateSplat();
             updateSkidMarks();
-            if (intersectionGame.falseTeethGame) updateFalseTeeth(1000, 300);
+            if (intersectionGame.falseTeethGame) updateFalseTeeth(intersectionGame.falseTeethSpawnSpeed, intersectionGame.falseTeethDuration);
 
             // The pad states are saved last, so the respawn edge checks on the next frame see this
             // frame's buttons.

@@ -828,7 +828,7 @@ namespace Geriatrix3D
                     // radians.
                     blood.rotation = rotation + 3.1415927f + randomizer.Next(-100, 100) / 1000.0f;
                 }
-                blood.position = position;
+                blood.position.Y = position.Y;
                 blood.scale = 0.05f;
                 // Blood starts at alpha 100 and loses 1 per frame, so each drop lives for 100
                 // frames.
@@ -900,19 +900,19 @@ namespace Geriatrix3D
                 tempDust.position.X += tempDust.speed.X;
                 tempDust.position.Y += tempDust.speed.Y;
                 tempDust.position.Z += tempDust.speed.Z;
-                if (tempDust.speed.X > 0.1)
+                if (tempDust.speed.X > 0)
                 {
                     tempDust.speed.X -= 0.01f;
                 }
-                if (tempDust.speed.X < 0.1)
+                if (tempDust.speed.X < 0)
                 {
                     tempDust.speed.X += 0.01f;
                 }
-                if (tempDust.speed.Z > 0.1)
+                if (tempDust.speed.Z > 0)
                 {
                     tempDust.speed.Z -= 0.01f;
                 }
-                if (tempDust.speed.Z < 0.1)
+                if (tempDust.speed.Z < 0)
                 {
                     tempDust.speed.Z += 0.01f;
                 }

@@ -12,6 +12,10 @@ namespace Geriatrix3D
 
         public int falseTeethCollected = 0;
 
+        public int falseTeethSpawnSpeed = 1000;
+
+        public int falseTeethDuration = 300;
+
         public int players;
 
         public int lanes;
