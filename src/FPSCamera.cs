@@ -19,8 +19,7 @@ namespace Geriatrix3D
     {
         public static MouseState GetState()
         {
-            MouseState m = new MouseState();
-            return m;
+            return new MouseState();
         }
     }
 

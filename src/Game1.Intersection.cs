@@ -23,10 +23,6 @@ namespace Geriatrix3D
         /// </summary>
         public void updateIntersectionGame(GamePadState padState1, GamePadState padState2, GamePadState padState3, GamePadState padState4, KeyboardState keyState)
         {
-            IntersectionPlayer player;
-            IntersectionCloud intersectionCloud;
-            IntersectionCar intersectionCar;
-
             //*****************
             // START COUNTDOWN
             //*****************
@@ -81,10 +77,8 @@ namespace Geriatrix3D
 
                 // The respawn loop visits every player, but each pad only revives the player with
                 // the matching number. An A press revives at most one dead player per pad.
-                foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+                foreach (IntersectionPlayer player in myIntersectionPlayerList)
                 {
-                    player = myPlayer;
-
 
                     if (manager.gamePaused == false) // game not paused
                     {
@@ -152,10 +146,8 @@ namespace Geriatrix3D
                     // onto the road stops counting.
                     intersectionGame.activePlayersExited = 0;
 
-                    foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+                    foreach (IntersectionPlayer player in myIntersectionPlayerList)
                     {
-                        player = myPlayer;
-
                         if (player.isAlive)
                         {
                             // The goal line is Y < 100, near the top. Movement is screen-relative,
@@ -359,10 +351,8 @@ namespace Geriatrix3D
                 // whether to add a cloud.
                 createClouds(intersectionGame.cloudCover);
 
-                foreach (IntersectionCloud myCloud in myIntersectionCloudList)
+                foreach (IntersectionCloud intersectionCloud in myIntersectionCloudList)
                 {
-                    intersectionCloud = myCloud;
-
                     intersectionCloud.position.Y += intersectionCloud.speed;
                     // A cloud is removed only once it is fully past the bottom edge: its whole
                     // scaled texture height below screenHeight.
@@ -373,9 +363,8 @@ namespace Geriatrix3D
                 // foreach is enumerating it.
                 if (myIntersectionCloudDeleteList.Count > 0)
                 {
-                    foreach (IntersectionCloud myCloud in myIntersectionCloudDeleteList)
+                    foreach (IntersectionCloud intersectionCloud in myIntersectionCloudDeleteList)
                     {
-                        intersectionCloud = myCloud;
                         myIntersectionCloudList.Remove(intersectionCloud);
                     }
                     myIntersectionCloudDeleteList.Clear();
@@ -383,10 +372,8 @@ namespace Geriatrix3D
 
                 // Clamping happens before movement, so a player can end a frame up to one step
                 // outside the screen. The next frame pulls them back.
-                foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+                foreach (IntersectionPlayer player in myIntersectionPlayerList)
                 {
-                    player = myPlayer;
-
                     // player can't leave the screen
 
                     if (player.position.X > screenWidth) player.position.X = screenWidth;
@@ -570,10 +557,8 @@ namespace Geriatrix3D
 
             // The inner loop runs the braking logic once per player for each car; skidDuration
             // and skidTimer tick once per car before it.
-            foreach (IntersectionCar myCar in myIntersectionCarList)
+            foreach (IntersectionCar intersectionCar in myIntersectionCarList)
             {
-                intersectionCar = myCar;
-
                 if (intersectionCar.isBreaking)
                 {
                     // Once skidDuration runs out, the car finishes braking. isFinishedBreaking
@@ -593,10 +578,8 @@ namespace Geriatrix3D
                     }
                 }
 
-                foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+                foreach (IntersectionPlayer player in myIntersectionPlayerList)
                 {
-                    player = myPlayer;
-
                     // brakes
 
                     if (intersectionCar.isBreaking)
@@ -716,9 +699,8 @@ namespace Geriatrix3D
             // changed during the foreach.
             if (myIntersectionCarDeleteList.Count > 0)
             {
-                foreach (IntersectionCar myCar in myIntersectionCarDeleteList)
+                foreach (IntersectionCar intersectionCar in myIntersectionCarDeleteList)
                 {
-                    intersectionCar = myCar;
                     myIntersectionCarList.Remove(intersectionCar);
                 }
                 myIntersectionCarDeleteList.Clear();
@@ -765,43 +747,32 @@ namespace Geriatrix3D
                 spriteBatch.Draw(TEXbloodSplat[myBlood.type], myBlood.position, null, myBlood.color, myBlood.rotation, myBlood.origin, myBlood.scale, SpriteEffects.None, 0);
             }
 
-            IntersectionPlayer player;
-            IntersectionCar intersectionCar;
-
-            foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+            foreach (IntersectionPlayer player in myIntersectionPlayerList)
             {
-                player = myPlayer;
-
                 if (player.isAlive)
                 {
                     spriteBatch.Draw(TEXplayerMarker, player.position, null, player.markerColor, 0, new Vector2(50, 50), 1, SpriteEffects.None, 0);
                 }
             }
 
-            foreach (IntersectionCar myCar in myIntersectionCarList)
+            foreach (IntersectionCar intersectionCar in myIntersectionCarList)
             {
-                intersectionCar = myCar;
-
                 // A car's shadow is the car texture drawn in translucent black, offset 10 px down
                 // and right. Direction 2 cars are flipped horizontally so they face left.
                 if (intersectionCar.direction == 1) spriteBatch.Draw(TEXintersectionCar[intersectionCar.type], new Vector2(intersectionCar.position.X + 10, intersectionCar.position.Y + 10), null, new Color(0, 0, 0, 150), intersectionCar.rotation, intersectionCar.origin, intersectionCar.scale, SpriteEffects.None, 0);
                 if (intersectionCar.direction == 2) spriteBatch.Draw(TEXintersectionCar[intersectionCar.type], new Vector2(intersectionCar.position.X + 10, intersectionCar.position.Y + 10), null, new Color(0, 0, 0, 150), intersectionCar.rotation, intersectionCar.origin, intersectionCar.scale, SpriteEffects.FlipHorizontally, 0);
             }
 
-            foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+            foreach (IntersectionPlayer player in myIntersectionPlayerList)
             {
-                player = myPlayer;
-
                 if (player.isAlive)
                 {
                     spriteBatch.Draw(TEXintersectionGramps[player.frame], player.position, null, player.color, player.rotation, player.origin, player.scale, SpriteEffects.None, 0);
                 }
             }
 
-            foreach (IntersectionCar myCar in myIntersectionCarList)
+            foreach (IntersectionCar intersectionCar in myIntersectionCarList)
             {
-                intersectionCar = myCar;
-
                 if (intersectionCar.direction == 1) spriteBatch.Draw(TEXintersectionCar[intersectionCar.type], intersectionCar.position, null, intersectionCar.color, intersectionCar.rotation, intersectionCar.origin, intersectionCar.scale, SpriteEffects.None, 0);
                 if (intersectionCar.direction == 2) spriteBatch.Draw(TEXintersectionCar[intersectionCar.type], intersectionCar.position, null, intersectionCar.color, intersectionCar.rotation, intersectionCar.origin, intersectionCar.scale, SpriteEffects.FlipHorizontally, 0);
             }
@@ -825,10 +796,8 @@ namespace Geriatrix3D
                 spriteBatch.Draw(TEXcloud, new Vector2(myCloud.position.X, myCloud.position.Y), null, new Color(0, 0, 0, 150), myCloud.rotation, myCloud.origin, myCloud.scale, SpriteEffects.None, 0);
             }
 
-            foreach (IntersectionPlayer myPlayer in myIntersectionPlayerList)
+            foreach (IntersectionPlayer player in myIntersectionPlayerList)
             {
-                player = myPlayer;
-
                 if (!player.isAlive)
                 {
                     // The respawn prompts are stacked 25 px apart by player number. They show only
@@ -884,11 +853,8 @@ namespace Geriatrix3D
 
         public void updateSkidMarks()
         {
-            IntersectionSkidMark intersectionSkidMark;
-
-            foreach (IntersectionSkidMark mySkidMark in myIntersectionSkidMarkList)
+            foreach (IntersectionSkidMark intersectionSkidMark in myIntersectionSkidMarkList)
             {
-                intersectionSkidMark = mySkidMark;
                 // lifeTimer keeps counting down below zero. Only the fade path acts once it is
                 // spent.
                 intersectionSkidMark.lifeTimer--;
@@ -912,9 +878,8 @@ namespace Geriatrix3D
             }
             if (myIntersectionSkidMarkDeleteList.Count > 0)
             {
-                foreach (IntersectionSkidMark mySkidMark in myIntersectionSkidMarkDeleteList)
+                foreach (IntersectionSkidMark intersectionSkidMark in myIntersectionSkidMarkDeleteList)
                 {
-                    intersectionSkidMark = mySkidMark;
                     myIntersectionSkidMarkList.Remove(intersectionSkidMark);
 
                 }

@@ -490,10 +490,8 @@ namespace Geriatrix3D
         /// </summary>
         public void updateSpawnPoints()
         {
-            SpawnPoint spawnPoint;
-            foreach (SpawnPoint thing in mySpawnPointList)
+            foreach (SpawnPoint spawnPoint in mySpawnPointList)
             {
-                spawnPoint = thing;
                 // The point fires once, for the first player found past it.
                 foreach (Player player in myPlayerList)
                 {
@@ -559,9 +557,8 @@ namespace Geriatrix3D
             }
             // Removing an entry that appears twice is harmless; the second Remove simply finds
             // nothing.
-            foreach (SpawnPoint thing in mySpawnPointDeleteList)
+            foreach (SpawnPoint spawnPoint in mySpawnPointDeleteList)
             {
-                spawnPoint = thing;
                 mySpawnPointList.Remove(spawnPoint);
             }
             mySpawnPointDeleteList.Clear();
@@ -594,29 +591,27 @@ namespace Geriatrix3D
         /// </summary>
         public void updateZombieBullets()
         {
-            ZombieBullet thing;
-            foreach (ZombieBullet zb in myZombieBulletList)
+            foreach (ZombieBullet zombieBullet in myZombieBulletList)
             {
-                thing = zb;
-                thing.position.Z += thing.speed;
+                zombieBullet.position.Z += zombieBullet.speed;
                 // A projectile past Z = 50 is dropped; it can still hit a player this frame before
                 // removal.
-                if (thing.position.Z > 50) myZombieBulletDeleteList.Add(thing);
+                if (zombieBullet.position.Z > 50) myZombieBulletDeleteList.Add(zombieBullet);
                 foreach (Player player in myPlayerList)
                 {
 
                     if (player.health > 0)
                     {
                         // Distance is measured on X and Z only, so height never stops a hit.
-                        if (Vector2.Distance(new Vector2(thing.position.X, thing.position.Z), new Vector2(player.position.X, player.position.Z)) < 2) // if the bullet is within 2 units of the player...
+                        if (Vector2.Distance(new Vector2(zombieBullet.position.X, zombieBullet.position.Z), new Vector2(player.position.X, player.position.Z)) < 2) // if the bullet is within 2 units of the player...
                         {
                             player.markerColor.A = 250;
                             player.injury = true;
                             // One projectile can hurt several players in the same frame before it
                             // is removed; health may go below zero.
-                            player.health -= thing.damage;
+                            player.health -= zombieBullet.damage;
                             FXpain[randomizer.Next(1, 6)].Play();
-                            myZombieBulletDeleteList.Add(thing);
+                            myZombieBulletDeleteList.Add(zombieBullet);
                         }
                     }
                 }
@@ -625,10 +620,9 @@ namespace Geriatrix3D
 
             if (myZombieBulletDeleteList.Count > 0)
             {
-                foreach (ZombieBullet zb in myZombieBulletDeleteList)
+                foreach (ZombieBullet zombieBullet in myZombieBulletDeleteList)
                 {
-                    thing = zb;
-                    myZombieBulletList.Remove(thing);
+                    myZombieBulletList.Remove(zombieBullet);
                 }
                 myZombieBulletDeleteList.Clear();
             }

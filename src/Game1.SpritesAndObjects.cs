@@ -513,16 +513,12 @@ namespace Geriatrix3D
         /// </summary>
         public void updateObjects()
         {
-            Player tempPlayer;
-
             foreach (Geriatrix3D.Object myObject in myObjectList)
             {
                 if (myObject.isCar)
                 {
-                    foreach (Player myPlayer in myPlayerList)
+                    foreach (Player tempPlayer in myPlayerList)
                     {
-                        tempPlayer = myPlayer;
-
                         // This handles the side faces: within the car's Z span, a player in the
                         // band between 8 and 9 units from centre in X snaps out to exactly 9.
                         if (tempPlayer.position.Z > myObject.position.Z - 4f && tempPlayer.position.Z < myObject.position.Z + 4f)
@@ -557,10 +553,8 @@ namespace Geriatrix3D
 
                 if (myObject.isBench)
                 {
-                    foreach (Player myPlayer in myPlayerList)
+                    foreach (Player tempPlayer in myPlayerList)
                     {
-                        tempPlayer = myPlayer;
-
                         // The bench side faces use a band from 4 to 5 units in X.
                         if (tempPlayer.position.Z > myObject.position.Z - 2f && tempPlayer.position.Z < myObject.position.Z + 2f)
                         {

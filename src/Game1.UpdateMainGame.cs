@@ -120,10 +120,8 @@ namespace Geriatrix3D
                 if (intersectionGame.player3Active && player3.health > 0) { if (player4.position.X > player3.position.X + manager.cameraStopDistance) player4.position.X = player3.position.X + manager.cameraStopDistance; }
             }
 
-            Player player;
-            foreach (Player play in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
-                player = play;
                 foreach (Player other in myPlayerList)
                 {
                     // No one can get more than 13.5 units ahead of any active, living player. With
@@ -146,9 +144,8 @@ namespace Geriatrix3D
             }
 
             // --- Intersection trigger ---
-            foreach (Player play in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
-                player = play;
                 if (player.markerColor.A > 100) player.markerColor.A -= 1;
 
                 // Any single player past X 450 starts the road crossing. This check runs per
@@ -263,32 +260,32 @@ namespace Geriatrix3D
                     // short way round, and each frame moves 5% of the gap. For example, a 1 radian
                     // gap turns 0.05 this frame, then 0.0475 on the next. The stick is read again
                     // through GamePad.GetState here rather than from padState1.
-                    if (player1.direction == 1) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer1).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer1).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player1.gunRotation) * 0.05f; player1.gunRotation += d; }
-                    if (player1.direction == 2) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer1).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer1).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player1.gunRotation) * 0.05f; player1.gunRotation += d; }
+                    if (player1.direction == 1) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer1).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer1).ThumbSticks.Right.X); player1.gunRotation += MathHelper.WrapAngle(targetRotation - player1.gunRotation) * 0.05f; }
+                    if (player1.direction == 2) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer1).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer1).ThumbSticks.Right.X); player1.gunRotation += MathHelper.WrapAngle(targetRotation - player1.gunRotation) * 0.05f; }
                 }
             }
             if (player2.isActive && player2.health > 0 && player2.oxygen > 0)
             {
                 if (padState2.ThumbSticks.Right.X > 0.2f || padState2.ThumbSticks.Right.X < -0.2f || padState2.ThumbSticks.Right.Y > 0.2f || padState2.ThumbSticks.Right.Y < -0.2f)
                 {
-                    if (player2.direction == 1) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer2).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer2).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player2.gunRotation) * 0.05f; player2.gunRotation += d; }
-                    if (player2.direction == 2) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer2).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer2).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player2.gunRotation) * 0.05f; player2.gunRotation += d; }
+                    if (player2.direction == 1) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer2).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer2).ThumbSticks.Right.X); player2.gunRotation += MathHelper.WrapAngle(targetRotation - player2.gunRotation) * 0.05f; }
+                    if (player2.direction == 2) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer2).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer2).ThumbSticks.Right.X); player2.gunRotation += MathHelper.WrapAngle(targetRotation - player2.gunRotation) * 0.05f; }
                 }
             }
             if (player3.isActive && player3.health > 0 && player3.oxygen > 0)
             {
                 if (padState3.ThumbSticks.Right.X > 0.2f || padState3.ThumbSticks.Right.X < -0.2f || padState3.ThumbSticks.Right.Y > 0.2f || padState3.ThumbSticks.Right.Y < -0.2f)
                 {
-                    if (player3.direction == 1) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer3).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer3).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player3.gunRotation) * 0.05f; player3.gunRotation += d; }
-                    if (player3.direction == 2) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer3).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer3).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player3.gunRotation) * 0.05f; player3.gunRotation += d; }
+                    if (player3.direction == 1) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer3).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer3).ThumbSticks.Right.X); player3.gunRotation += MathHelper.WrapAngle(targetRotation - player3.gunRotation) * 0.05f; }
+                    if (player3.direction == 2) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer3).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer3).ThumbSticks.Right.X); player3.gunRotation += MathHelper.WrapAngle(targetRotation - player3.gunRotation) * 0.05f; }
                 }
             }
             if (player4.isActive && player4.health > 0 && player4.oxygen > 0)
             {
                 if (padState4.ThumbSticks.Right.X > 0.2f || padState4.ThumbSticks.Right.X < -0.2f || padState4.ThumbSticks.Right.Y > 0.2f || padState4.ThumbSticks.Right.Y < -0.2f)
                 {
-                    if (player4.direction == 1) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer4).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer4).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player4.gunRotation) * 0.05f; player4.gunRotation += d; }
-                    if (player4.direction == 2) { float r = (float)Math.Atan2(-GamePad.GetState(controllingPlayer4).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer4).ThumbSticks.Right.X); float d = MathHelper.WrapAngle(r - player4.gunRotation) * 0.05f; player4.gunRotation += d; }
+                    if (player4.direction == 1) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer4).ThumbSticks.Right.Y, GamePad.GetState(controllingPlayer4).ThumbSticks.Right.X); player4.gunRotation += MathHelper.WrapAngle(targetRotation - player4.gunRotation) * 0.05f; }
+                    if (player4.direction == 2) { float targetRotation = (float)Math.Atan2(-GamePad.GetState(controllingPlayer4).ThumbSticks.Right.Y, -GamePad.GetState(controllingPlayer4).ThumbSticks.Right.X); player4.gunRotation += MathHelper.WrapAngle(targetRotation - player4.gunRotation) * 0.05f; }
                 }
             }
 
@@ -409,9 +406,8 @@ namespace Geriatrix3D
                 }
             }
 
-            foreach (Player play in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
-                player = play;
                 // The player position, raised 3, goes into view space with the Y flip. The gun
                 // sits 0.5 to the facing side and 0.8 lower. The muzzle starts at the gun and is
                 // then lowered per weapon.
@@ -452,9 +448,8 @@ namespace Geriatrix3D
                     if (!player4.oxygenMode) { player4.oxygenProcess = 0; player4.oxygenTimer = 0; player4.oxygenFrame = 1; player4.oxygenMode = true; }
             }
 
-            foreach (Player play in myPlayerList)
+            foreach (Player player in myPlayerList)
             {
-                player = play;
                 if (player.isActive && player.health > 0)
                 {
                     // Positive moveSpeed plays the walk frames forward. Negative moveSpeed, set

@@ -681,18 +681,14 @@ namespace Geriatrix3D
         }
         public void createPickup(int type, Vector3 position)
         {
-            // One pickup is added, whatever the number of players.
-            for (int i = 0; i < 1; i++)
-            {
-                pickup = new Pickup();
-                pickup.type = type;
-                pickup.position = position;
-                pickup.color = Color.White;
-                pickup.scale = 0.02f;
-                pickup.origin.X = TEXpickup[type].Width / 2;
-                pickup.origin.Y = TEXpickup[type].Height / 2;
-                myPickupList.Add(pickup);
-            }
+            pickup = new Pickup();
+            pickup.type = type;
+            pickup.position = position;
+            pickup.color = Color.White;
+            pickup.scale = 0.02f;
+            pickup.origin.X = TEXpickup[type].Width / 2;
+            pickup.origin.Y = TEXpickup[type].Height / 2;
+            myPickupList.Add(pickup);
         }
         public void updatePickups()
         {
