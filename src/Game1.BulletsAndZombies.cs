@@ -344,13 +344,13 @@ namespace Geriatrix3D
                    
 
                     createTrail(TEXsmoke, bullet.position, Vector3.Zero, new Vector2(25, 25), randomizer.Next(-100, 100) / 10f, 0.001f, 0.001f, Color.White, 1);
-                    // 0.7853982 is pi/4. Each update spent below ground turns the grenade 45
-                    // degrees, with the sign set by facing direction, so it turns back upward as a
-                    // crude bounce. It stays rotating as long as it remains under Y 0.
+                    // Each update spent below ground turns the grenade 45 degrees, with the sign
+                    // set by facing direction, so it turns back upward as a crude bounce. It stays
+                    // rotating as long as it remains under Y 0.
                     if (bullet.position.Y < 0)
                     {
-                        if (bullet.direction == 2) bullet.rotation -= 0.7853982f;
-                        if (bullet.direction == 1) bullet.rotation += 0.7853982f;
+                        if (bullet.direction == 2) bullet.rotation -= MathHelper.PiOver4;
+                        if (bullet.direction == 1) bullet.rotation += MathHelper.PiOver4;
                     }
                 }
                 if (bullet.type == 6)
@@ -417,7 +417,7 @@ namespace Geriatrix3D
                 // The fade uses byte arithmetic. The removal test below catches alpha once it is
                 // at or under fadeSpeed, so the next subtraction cannot wrap past zero. A
                 // fadeSpeed of 0 never fades and is only removed once alpha is 0.
-                bulletTrail.color.A -= (byte)bulletTrail.fadeSpeed;
+                bulletTrail.color.A -= bulletTrail.fadeSpeed;
 
                 if (bulletTrail.color.A <= bulletTrail.fadeSpeed)
                     myBulletTrailDeleteList.Add(bulletTrail);

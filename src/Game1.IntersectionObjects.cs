@@ -77,10 +77,10 @@ namespace Geriatrix3D
 
                 // This is integer division: 10 to 29 divided by 5 gives whole scales of 2 to 5.
                 intersectionCloud.scale = randomizer.Next(10, 30) / 5;
-                intersectionCloud.position.X = (float)randomizer.Next(-100, screenWidth + 100);
+                intersectionCloud.position.X = randomizer.Next(-100, screenWidth + 100);
                 // Starts the cloud one full scaled height above the top edge so it drifts in
                 // unseen.
-                intersectionCloud.position.Y = (float)-1 * TEXcloud.Height * intersectionCloud.scale;
+                intersectionCloud.position.Y = -1 * TEXcloud.Height * intersectionCloud.scale;
                 // Rotation is in radians, -10.0 to 9.9.
                 intersectionCloud.rotation = randomizer.Next(-100, 100) / 10.0f;
                 intersectionCloud.speed = randomizer.Next(2, 6);
@@ -100,8 +100,8 @@ namespace Geriatrix3D
             {
                 intersectionFalseTeeth = new IntersectionFalseTeeth();
 
-                intersectionFalseTeeth.position.X = (float)randomizer.Next(-50, screenWidth - 50);
-                intersectionFalseTeeth.position.Y = (float)randomizer.Next(100, 600);
+                intersectionFalseTeeth.position.X = randomizer.Next(-50, screenWidth - 50);
+                intersectionFalseTeeth.position.Y = randomizer.Next(100, 600);
                 intersectionFalseTeeth.scale = 0.5f;
                 intersectionFalseTeeth.durationThreshold = spawnDuration;
 

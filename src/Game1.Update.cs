@@ -344,7 +344,7 @@ namespace Geriatrix3D
                     manager.introTimer++;
                     if (manager.introTimer > 60) { 
                         //Press Start To Skip.
-                        for (PlayerIndex i = PlayerIndex.One; (int)i <= (int)PlayerIndex.Four; i++) {
+                        for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++) {
                             if (GamePad.GetState(i).Buttons.Start == ButtonState.Pressed) {
                                 videoPlayer.Stop();
                             }
@@ -385,7 +385,7 @@ namespace Geriatrix3D
                         if (manager.playersJoined == 0) {
                             // If two pads press Start in the same frame, the loop runs on and the
                             // higher index ends up in slot 1.
-                            for (PlayerIndex i = PlayerIndex.One; (int)i <= (int)PlayerIndex.Four; i++) {
+                            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++) {
                                 if (GamePad.GetState(i).Buttons.Start == ButtonState.Pressed) {
                                     controllingPlayer1 = i;
                                     manager.playersJoined = 1;
@@ -400,7 +400,7 @@ namespace Geriatrix3D
                             }
                         }
                         else if (manager.playersJoined == 1) {
-                            for (PlayerIndex i = PlayerIndex.One; (int)i <= (int)PlayerIndex.Four; i++) {
+                            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++) {
                                 if (GamePad.GetState(i).Buttons.Start == ButtonState.Pressed) {
                                     controllingPlayer2 = i;
                                     // controllingPlayer2 is written even when the pad is turned
@@ -418,7 +418,7 @@ namespace Geriatrix3D
                             }
                         }
                         else if (manager.playersJoined == 2) {
-                            for (PlayerIndex i = PlayerIndex.One; (int)i <= (int)PlayerIndex.Four; i++) {
+                            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++) {
                                 if (GamePad.GetState(i).Buttons.Start == ButtonState.Pressed) {
                                     controllingPlayer3 = i;
                                     if (controllingPlayer3 == controllingPlayer1 || controllingPlayer3 == controllingPlayer2) manager.playersJoined = 2;
@@ -433,7 +433,7 @@ namespace Geriatrix3D
                             }
                         }
                         else if (manager.playersJoined == 3) {
-                            for (PlayerIndex i = PlayerIndex.One; (int)i <= (int)PlayerIndex.Four; i++) {
+                            for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++) {
                                 if (GamePad.GetState(i).Buttons.Start == ButtonState.Pressed) {
                                     controllingPlayer4 = i;
                                     if (controllingPlayer4 == controllingPlayer1 || controllingPlayer4 == controllingPlayer2 || controllingPlayer4 == controllingPlayer3) 

@@ -822,7 +822,7 @@ namespace Geriatrix3D
                 {
                     // Adding pi reverses the spray angle for direction 2. The jitter is about ±0.1
                     // radians.
-                    blood.rotation = rotation + 3.1415927f + randomizer.Next(-100, 100) / 1000.0f;
+                    blood.rotation = rotation + MathHelper.Pi + randomizer.Next(-100, 100) / 1000.0f;
                 }
                 blood.position.Y = position.Y;
                 blood.scale = 0.05f;
