@@ -710,27 +710,27 @@ namespace Geriatrix3D
            
 
                     //avoid objects
-                    foreach (Object n in myObjectList)
+                    foreach (Object tempObject in myObjectList)
                     {
                         // Avoidance only sidesteps in Z, and only for objects within 12 units and
                         // ahead in the walking direction, with less than 2 units of Z separation.
                         // A zombie level with the object in Z, with neither less nor greater, does
                         // not move.
-                        if (Vector3.Distance(zombie.position, n.position) < 12)
+                        if (Vector3.Distance(zombie.position, tempObject.position) < 12)
                         {
                             if (zombie.direction == 2)
                             {
-                                if (n.position.X > zombie.position.X - 10)
+                                if (tempObject.position.X > zombie.position.X - 10)
                                 {
-                                    if (zombie.position.Z > n.position.Z - 2 && zombie.position.Z < n.position.Z + 2)
+                                    if (zombie.position.Z > tempObject.position.Z - 2 && zombie.position.Z < tempObject.position.Z + 2)
                                     {
-                                        if (zombie.position.Z < n.position.Z)
+                                        if (zombie.position.Z < tempObject.position.Z)
                                         {
 
                                             zombie.position.Z -= 0.1f;
                                             zombie.isAvoiding = true;
                                         }
-                                        if (zombie.position.Z > n.position.Z)
+                                        if (zombie.position.Z > tempObject.position.Z)
                                         {
 
                                             zombie.position.Z += 0.1f;
@@ -742,17 +742,17 @@ namespace Geriatrix3D
                             }
                             if (zombie.direction == 1)
                             {
-                                if (n.position.X < zombie.position.X + 10)
+                                if (tempObject.position.X < zombie.position.X + 10)
                                 {
-                                    if (zombie.position.Z > n.position.Z - 2 && zombie.position.Z < n.position.Z + 2)
+                                    if (zombie.position.Z > tempObject.position.Z - 2 && zombie.position.Z < tempObject.position.Z + 2)
                                     {
-                                        if (zombie.position.Z < n.position.Z)
+                                        if (zombie.position.Z < tempObject.position.Z)
                                         {
 
                                             zombie.position.Z -= 0.1f;
                                             zombie.isAvoiding = true;
                                         }
-                                        if (zombie.position.Z > n.position.Z)
+                                        if (zombie.position.Z > tempObject.position.Z)
                                         {
 
                                             zombie.position.Z += 0.1f;
@@ -821,23 +821,23 @@ namespace Geriatrix3D
                     // update's obstacles when it is read on the next update.
                     zombie.isAvoiding = false;
 
-                    foreach (Object n in myObjectList)
+                    foreach (Object tempObject in myObjectList)
                     {
-                        if (Vector3.Distance(zombie.position, n.position) < 12)
+                        if (Vector3.Distance(zombie.position, tempObject.position) < 12)
                         {
                             if (zombie.direction == 2)
                             {
-                                if (n.position.X > zombie.position.X - 10)
+                                if (tempObject.position.X > zombie.position.X - 10)
                                 {
-                                    if (zombie.position.Z > n.position.Z - 2 && zombie.position.Z < n.position.Z + 2)
+                                    if (zombie.position.Z > tempObject.position.Z - 2 && zombie.position.Z < tempObject.position.Z + 2)
                                     {
-                                        if (zombie.position.Z < n.position.Z)
+                                        if (zombie.position.Z < tempObject.position.Z)
                                         {
 
                                             zombie.position.Z -= 0.1f;
                                             zombie.isAvoiding = true;
                                         }
-                                        if (zombie.position.Z > n.position.Z)
+                                        if (zombie.position.Z > tempObject.position.Z)
                                         {
 
                                             zombie.position.Z += 0.1f;
@@ -849,17 +849,17 @@ namespace Geriatrix3D
                             }
                             if (zombie.direction == 1)
                             {
-                                if (n.position.X < zombie.position.X + 10)
+                                if (tempObject.position.X < zombie.position.X + 10)
                                 {
-                                    if (zombie.position.Z > n.position.Z -2 && zombie.position.Z < n.position.Z + 2)
+                                    if (zombie.position.Z > tempObject.position.Z -2 && zombie.position.Z < tempObject.position.Z + 2)
                                     {
-                                        if (zombie.position.Z < n.position.Z)
+                                        if (zombie.position.Z < tempObject.position.Z)
                                         {
                                     
                                             zombie.position.Z -= 0.1f;
                                             zombie.isAvoiding=true;
                                         }
-                                        if (zombie.position.Z > n.position.Z)
+                                        if (zombie.position.Z > tempObject.position.Z)
                                         {
                                         
                                             zombie.position.Z += 0.1f;

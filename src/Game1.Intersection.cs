@@ -559,15 +559,15 @@ namespace Geriatrix3D
             // and skidTimer tick once per car before it.
             foreach (IntersectionCar intersectionCar in myIntersectionCarList)
             {
-                if (intersectionCar.isBreaking)
+                if (intersectionCar.isBraking)
                 {
-                    // Once skidDuration runs out, the car finishes braking. isFinishedBreaking
+                    // Once skidDuration runs out, the car finishes braking. isFinishedBraking
                     // then keeps it from ever braking again, so it drives on at full speed.
                     intersectionCar.skidDuration -= 1;
                     if (intersectionCar.skidDuration <= 0)
                     {
-                        intersectionCar.isBreaking = false;
-                        intersectionCar.isFinishedBreaking = true;
+                        intersectionCar.isBraking = false;
+                        intersectionCar.isFinishedBraking = true;
                     }
 
                     intersectionCar.skidTimer += 1;
@@ -582,7 +582,7 @@ namespace Geriatrix3D
                 {
                     // brakes
 
-                    if (intersectionCar.isBreaking)
+                    if (intersectionCar.isBraking)
                     {
                         // Direction 1 moves toward +X. Once the braking car has passed the player,
                         // its skid sound stops and braking ends.
@@ -594,8 +594,8 @@ namespace Geriatrix3D
                                 if (intersectionCar.position.X > player.position.X)
                                 {
                                     if (intersectionCar.FXskidInstance.State == SoundState.Playing) intersectionCar.FXskidInstance.Stop();
-                                    intersectionCar.isBreaking = false;
-                                    intersectionCar.isFinishedBreaking = true;
+                                    intersectionCar.isBraking = false;
+                                    intersectionCar.isFinishedBraking = true;
                                 }
                             }
 
@@ -604,15 +604,15 @@ namespace Geriatrix3D
                                 if (intersectionCar.position.X < player.position.X)
                                 {
                                     if (intersectionCar.FXskidInstance.State == SoundState.Playing) intersectionCar.FXskidInstance.Stop();
-                                    intersectionCar.isBreaking = false;
-                                    intersectionCar.isFinishedBreaking = true;
+                                    intersectionCar.isBraking = false;
+                                    intersectionCar.isFinishedBraking = true;
                                 }
                             }
 
                         }
 
                     }
-                    else if (intersectionCar.isBreaking == false && intersectionCar.isFinishedBreaking == false)
+                    else if (intersectionCar.isBraking == false && intersectionCar.isFinishedBraking == false)
                     {
                         if (player.isAlive)
                         {
@@ -622,13 +622,13 @@ namespace Geriatrix3D
 
                                 if (intersectionCar.direction == 1 && intersectionCar.position.X < player.position.X && Vector2.Distance(intersectionCar.position, player.position) < 300)
                                 {
-                                    intersectionCar.isBreaking = true;
+                                    intersectionCar.isBraking = true;
                                     intersectionCar.FXskidInstance.Play();
                                 }
 
                                 if (intersectionCar.direction == 2 && intersectionCar.position.X > player.position.X && Vector2.Distance(intersectionCar.position, player.position) < 300)
                                 {
-                                    intersectionCar.isBreaking = true;
+                                    intersectionCar.isBraking = true;
                                     intersectionCar.FXskidInstance.Play();
                                 }
                             }
@@ -652,8 +652,8 @@ namespace Geriatrix3D
                         // A hit ends any braking. The car is marked finished so it will not brake
                         // again for anyone.
                         player.isAlive = false;
-                        intersectionCar.isBreaking = false;
-                        intersectionCar.isFinishedBreaking = true;
+                        intersectionCar.isBraking = false;
+                        intersectionCar.isFinishedBraking = true;
                     }
 
                 }

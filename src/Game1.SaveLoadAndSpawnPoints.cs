@@ -24,23 +24,23 @@ namespace Geriatrix3D
         /// </summary>
         public void drawMessages()
         {
-            foreach (Message itm in myMessageList)
+            foreach (Message myMessage in myMessageList)
             {
                 // Recomputed every frame because the camera moves; the stored converted position
                 // is only valid for the frame that wrote it.
-                itm.convertedPosition = Vector3.Transform(itm.position, fpsCam.viewMatrix * invertY);
+                myMessage.convertedPosition = Vector3.Transform(myMessage.position, fpsCam.viewMatrix * invertY);
                 // Half the measured size is passed as origin so the text is centred on the point;
                 // a null message is drawn and measured as an empty string.
-                Vector2 offset = FONTcordia.MeasureString(itm.message ?? "") / 2;
+                Vector2 offset = FONTcordia.MeasureString(myMessage.message ?? "") / 2;
                 spriteBatch.DrawString(FONTcordia,
-                    itm.message ?? "",
-                    new Vector2(itm.convertedPosition.X, itm.convertedPosition.Y),
-                    itm.color,
+                    myMessage.message ?? "",
+                    new Vector2(myMessage.convertedPosition.X, myMessage.convertedPosition.Y),
+                    myMessage.color,
                     0,
                     offset,
-                    itm.scale,
+                    myMessage.scale,
                     SpriteEffects.None,
-                    itm.convertedPosition.Z);  // for layerdepth affects rendering
+                    myMessage.convertedPosition.Z);  // for layerdepth affects rendering
             }
         }
         /// <summary>

@@ -490,10 +490,10 @@ namespace Geriatrix3D
                 // This gives carType 1 to 5.
                 myObject.carType = randomizer.Next(1,6);
                 myObject.scale = 0.8f;
-                // copy is 1 or 2, so each car has an even chance of facing either way (rotation 0
+                // facing is 1 or 2, so each car has an even chance of facing either way (rotation 0
                 // or Pi).
-                int copy = randomizer.Next(1,3);
-                if(copy==1)
+                int facing = randomizer.Next(1,3);
+                if(facing==1)
                     myObject.rotation=0f;
                 else
                     myObject.rotation = MathHelper.Pi;

@@ -27,8 +27,8 @@ namespace Geriatrix3D
         public float rotation = 0f;
         public float scale = 0.7f;
         public Color color = Color.White;
-        public bool isBreaking = false;
-        public bool isFinishedBreaking = false;
+        public bool isBraking = false;
+        public bool isFinishedBraking = false;
         public int skidTimer = 0;
         /// <summary>
         /// In frames; 180 is three seconds at a 60 Hz update rate.
